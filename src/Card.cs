@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Turnbased;
+using Game = Turnbased.Game;
 
 public abstract class Card : MonoBehaviour
 {

@@ -7,7 +7,7 @@ namespace Turnbased.Game
         public override void Action(Player player)
         {
             // Unlike most tiles, the turn is not ended here.
-            player.NetworkskipsTurns = 2;
+            player.skipsTurns = 2;
 
             player.jailMenu.gameObject.SetActive(true);
             player.game.playLogger.Add(player.GetBoldName() + " got jailed");
