@@ -26,10 +26,12 @@ namespace UnityEngine
 		static void Frame()
 		{
 			time += step;
+			// A Start waits while its object is inactive, and is dropped with it.
 			foreach (Component c in starts.ToArray())
 			{
-				if (c.destroyed || c.gameObject.activeInHierarchy) starts.Remove(c);
-				if (!c.destroyed && c.gameObject.activeInHierarchy) Message(c, "Start");
+				if (!c.destroyed && !c.gameObject.activeInHierarchy) continue;
+				starts.Remove(c);
+				if (!c.destroyed) Message(c, "Start");
 			}
 			foreach (var due in invokes.Where(i => i.at <= time + step / 2).OrderBy(i => i.at).ToList())
 			{
