@@ -192,7 +192,9 @@ public static partial class Host
 		}
 	}
 
-	static GameObject Find(string name) => Screens().SelectMany(t => Shown(t, 0)).Select(s => s.g).FirstOrDefault(g => g.name == name);
+	static IEnumerable<(GameObject g, int depth)> Shown() => Screens().SelectMany(t => Shown(t, 0));
+
+	static GameObject Find(string name) => Shown().Select(s => s.g).FirstOrDefault(g => g.name == name);
 
 	/// <summary>
 	/// Each shown object that holds something or has children, indented, with its text, its
@@ -201,7 +203,7 @@ public static partial class Host
 	public static string Show()
 	{
 		var screen = new StringBuilder();
-		foreach (var (g, depth) in Screens().SelectMany(t => Shown(t, 0)))
+		foreach (var (g, depth) in Shown())
 		{
 			string text = g.GetComponent<Text>()?.text ?? g.GetComponent<TextMeshProUGUI>()?.text ?? g.GetComponent<TMP_InputField>()?.text;
 			Sprite sprite = g.GetComponent<Image>()?.sprite;
