@@ -63,7 +63,7 @@ public abstract class Card : MonoBehaviour
 
     public void MouseClick()
     {
-        if (isConference)
+        if (Player.localPlayer && Player.localPlayer.game && isConference)
         {
             Player.localPlayer.conferenceMenu.SetActive(false);
             Player.localPlayer.CmdMoveTo(Player.localPlayer.game.allCards.IndexOf(this));

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Turnbased;
 using Turnbased.Game;
 using UnityEngine;
@@ -59,6 +60,7 @@ public class GameTests : Play
 	{
 		Begin(2);
 		Do("as 2", "click Roll");
+		typeof(Player).GetMethod("CmdRoll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(P(2), null);
 		Assert.Equal(0, P(2).currentCardIndex);
 		Assert.Equal(0, P(1).currentCardIndex);
 		Do("as 1", "click Roll");
@@ -83,6 +85,25 @@ public class GameTests : Play
 		Assert.Equal(12, P(2).GetAP());
 		Assert.DoesNotContain("BuyMenu", Host.Show());
 		Assert.True(P(1).myTurn);
+	}
+
+	[Fact]
+	public void RemovingABuyerTakesAllItsPurchasesAndIcons()
+	{
+		Begin(3);
+		Land(1);
+		Do("click Buy", "as 2");
+		Land(4);
+		Do("as 3");
+		Land(4);
+		Do("as 1");
+		Land(1);
+		Do("click Buy");
+		var card = (ActionCard)Table.allCards[1];
+		Assert.Equal(2, card.boughtPlayers.Count);
+		card.RemoveBoughtPlayer(P(1));
+		Assert.Empty(card.boughtPlayers);
+		Assert.Equal(0, card.transform.Find("Buyers").childCount);
 	}
 
 	[Fact]

@@ -97,6 +97,12 @@ public class LobbyTests : Play
 		string screen = Host.Show();
 		Assert.DoesNotContain("LobbyCanvas", screen);
 		Assert.Contains("HostPublic [button]", screen);
+
+		// A joiner who leaves and hosts anew forgets the earlier match's players with their rows.
+		Do("click HostPublic");
+		Do("client", "type MatchInput " + P(1).matchID, "click Join", "click Disconnect", "click HostPublic");
+		Host.clients[1].ui.RemovePlayerUIPrefab(P(1));
+		Assert.Contains("\"" + P(2).GetPlayerName() + "\" <", Host.Show());
 	}
 
 	[Fact]

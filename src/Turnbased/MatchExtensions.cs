@@ -12,7 +12,7 @@ namespace Turnbased
 		/// </summary>
 		public static Guid ToGuid(this string id)
 		{
-			MD5CryptoServiceProvider provider = new MD5CryptoServiceProvider();
+			using MD5CryptoServiceProvider provider = new MD5CryptoServiceProvider();
 			byte[] inputBytes = Encoding.Default.GetBytes(id);
 			byte[] hashBytes = provider.ComputeHash(inputBytes);
         

@@ -250,8 +250,11 @@ namespace Turnbased
             movable = tmp.GetComponent<Movable>();
             movable.ownerPlayer = this;
             movable.imageRenderer.sprite = playerIcon;
-            game.leaveButton.onClick.AddListener(GoToMenu);
-            game.rollButton.onClick.AddListener(Roll);
+            if (isLocalPlayer)
+            {
+                game.leaveButton.onClick.AddListener(GoToMenu);
+                game.rollButton.onClick.AddListener(Roll);
+            }
             game.playerListInGame.AddPlayer(this);
             MoveTo(0);
             SetAP(12);
@@ -298,6 +301,7 @@ namespace Turnbased
         [Command]
         void CmdRoll()
         {
+            if (!myTurn) return;
             RpcRoll(Random.Range(2, 13), turnManager.players[turnManager.currentPlayerIndex]);
         }
 

@@ -71,10 +71,12 @@ namespace Turnbased
 				//Turn on the Canvas when successful
 				lobbyCanvas.enabled = true;
 
-                // Clears rows left over from an earlier match before the host's own row is added.
+                // Clears rows and players left over from an earlier match before the host's own row
+                // is added.
                 List<GameObject> children = new List<GameObject>();
                 foreach (Transform child in UIPlayerParent.transform) children.Add(child.gameObject);
                 children.ForEach(child => Destroy(child));
+                players.Clear();
 
                 SpawnPlayerUIPrefab(Player.localPlayer);
 

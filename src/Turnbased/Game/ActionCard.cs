@@ -86,7 +86,7 @@ namespace Turnbased.Game
         {
             if (!boughtPlayers.Contains(player)) return;
 
-            boughtPlayers.Remove(player);
+            boughtPlayers.RemoveAll(p => p == player);
 
             Transform[] transforms = GetComponentsInChildren<Transform>();
             foreach (Transform t in transforms)
