@@ -27,12 +27,12 @@ public abstract class Card : MonoBehaviour
         if (isReversed)
         {
             var parentTrs = playerHolder.parent.GetComponent<RectTransform>();
-            var left = parentTrs.offsetMin.y;
-            var right = -parentTrs.offsetMax.y;
-            SetRect(parentTrs, 0, left, 0, right);
+            var bottom = parentTrs.offsetMin.y;
+            var top = -parentTrs.offsetMax.y;
+            SetRect(parentTrs, 0, bottom, 0, top);
 
             var arrowTrs = pointyArrow.GetComponent<RectTransform>();
-            var start = arrowTrs.anchoredPosition.y;
+            var offsetY = arrowTrs.anchoredPosition.y;
             // Anchors at bottom-centre and negates the y offset, so the arrow sits the same
             // distance from the opposite edge.
             arrowTrs.anchorMin = new Vector2(0.5f, 0);
@@ -40,7 +40,7 @@ public abstract class Card : MonoBehaviour
             var scale = arrowTrs.localScale;
             scale.y *= -1;
             arrowTrs.localScale = scale;
-            arrowTrs.anchoredPosition = new Vector2(0, -start);
+            arrowTrs.anchoredPosition = new Vector2(0, -offsetY);
         }
     }
 
