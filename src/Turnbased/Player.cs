@@ -246,8 +246,7 @@ namespace Turnbased
             game = FindObjectOfType<TableInit>();
             board = game.board;
 
-            GameObject tmp = Instantiate(movablePrefab, game.board.transform, false);
-            movable = tmp.GetComponent<Movable>();
+            movable = Instantiate(movablePrefab, game.board.transform, false).GetComponent<Movable>();
             movable.ownerPlayer = this;
             movable.imageRenderer.sprite = playerIcon;
             if (isLocalPlayer)
@@ -414,12 +413,12 @@ namespace Turnbased
         [ClientRpc]
         public void Buy(Player player)
         {
-            var ActionCard = game.allCards[player.currentCardIndex] as ActionCard;
-            RemoveAP(ActionCard.costAP);
-            ActionCard.AddBoughtPlayer(player);
-            ActionCard.badNeighbor.CheckReformed(player.currentMatch.players.Count);
+            var actionCard = game.allCards[player.currentCardIndex] as ActionCard;
+            RemoveAP(actionCard.costAP);
+            actionCard.AddBoughtPlayer(player);
+            actionCard.badNeighbor.CheckReformed(player.currentMatch.players.Count);
             EndTurn();
-            game.playLogger.Add(player.GetBoldName() + " bought \"" + ActionCard.GetTitle() + "\"");
+            game.playLogger.Add(player.GetBoldName() + " bought \"" + actionCard.GetTitle() + "\"");
         }
 
         [Command]
