@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
 using System.Collections;
@@ -236,7 +235,7 @@ namespace Turnbased
         /// </summary>
         public void Shuffle<T>(IList<T> list, string seed)
         {
-            System.Random generator = new System.Random(Convert.ToInt32(seed.GetHashCode()));
+            System.Random generator = new System.Random(seed.GetHashCode());
 
             int n = list.Count;
             while (n > 1)
