@@ -44,14 +44,14 @@ namespace Turnbased.Game
                 if (allPayers.Contains(p)) continue;
 
                 allPayers.Add(p);
-                int a = 0;
+                int purchases = 0;
 
                 foreach (Player p2 in boughtPlayers) {
-                    if (p2 == p) a++;
+                    if (p2 == p) purchases++;
                 }
 
-                p.AddAP(a);
-                player.game.playLogger.Add(string.Format("{0} received {1}AP", p.GetBoldName(), a));
+                p.AddAP(purchases);
+                player.game.playLogger.Add(string.Format("{0} received {1}AP", p.GetBoldName(), purchases));
             }
 
             // A full card or one the player cannot afford ends the turn with no buy menu.

@@ -53,17 +53,17 @@ namespace Turnbased.Game
                     if (alreadyGivenPlayers.Contains(p)) continue;
 
                     alreadyGivenPlayers.Add(p);
-                    int a = 0;
+                    int gp = 0;
 
                     foreach (Player p2 in allPayers)
                     {
                         // Each listing in either neighbour pays left.costAP GP: one purchase on
                         // each side at 2AP gives 4GP.
-                        if (p2 == p) a += left.costAP;
+                        if (p2 == p) gp += left.costAP;
                     }
 
-                    p.AddGP(a);
-                    player.game.playLogger.Add(string.Format("{0} received {1}GP", p.GetBoldName(), a));
+                    p.AddGP(gp);
+                    player.game.playLogger.Add(string.Format("{0} received {1}GP", p.GetBoldName(), gp));
                 }
             }
             else
