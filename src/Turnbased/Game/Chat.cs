@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System_Text = System.Text;
 using UnityEngine.Events;
 using TMPro;
 
@@ -13,7 +12,7 @@ namespace Turnbased.Game
         [SerializeField] GameObject messagePrefab;
         [SerializeField] Transform holder;
 
-        GameObject text;
+        GameObject lastMessage;
 
         public void Awake ()
         {
@@ -43,14 +42,14 @@ namespace Turnbased.Game
 
         public void AddMessage (Player from, string message)
         {
-            var tmp = Instantiate(messagePrefab, holder.position, Quaternion.identity, holder);
-            ChatItem chatItem = tmp.GetComponent<ChatItem>();
+            var messageObject = Instantiate(messagePrefab, holder.position, Quaternion.identity, holder);
+            ChatItem chatItem = messageObject.GetComponent<ChatItem>();
             // The time comes from the receiving client's clock; the sender's name is bolded and
             // coloured with rich-text tags.
             chatItem.message.text = GetBold(System.DateTime.Now.ToString("HH:mm ")) + GetBold(GetColor(from.GetPlayerName() + "> ", new Color(0.09f, 0.53f, 0.27f))) + message;
-            text = tmp;
+            lastMessage = messageObject;
 
-            // Refreshes whichever message is newest 0.05 seconds from now, because text holds only
+            // Refreshes whichever message is newest 0.05 seconds from now, because lastMessage holds only
             // the last one added.
             Invoke("UpdateParentLayoutGroup", 0.05f);
         }
@@ -62,8 +61,8 @@ namespace Turnbased.Game
         {
             //for some reason text not visible at apear time
             //this is a little hack to refresh it
-            text.gameObject.SetActive(false);
-            text.gameObject.SetActive(true);
+            lastMessage.SetActive(false);
+            lastMessage.SetActive(true);
         }
     }
 }
