@@ -20,11 +20,11 @@ namespace Turnbased.Game
         {
             if (!players.ContainsKey(player))
             {
-                var tmp = Instantiate(playerIndicatorPrefab, holder.transform, false);
-                PlayerInGameIndicator indicator = tmp.GetComponent<PlayerInGameIndicator>();
+                var indicatorObject = Instantiate(playerIndicatorPrefab, holder.transform, false);
+                PlayerInGameIndicator indicator = indicatorObject.GetComponent<PlayerInGameIndicator>();
                 indicator.image.sprite = player.playerIcon;
                 indicator.text.text = player.GetPlayerName();
-                players.Add(player, tmp);
+                players.Add(player, indicatorObject);
             }
         }
 

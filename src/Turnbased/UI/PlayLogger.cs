@@ -10,11 +10,11 @@ namespace Turnbased.UI
 
         public void Add(string message)
         {
-            GameObject tmp = Instantiate(textPrefab, contentHolder.transform, false);
-            TextMeshProUGUI text = tmp.GetComponentInChildren<TextMeshProUGUI>();
+            GameObject entry = Instantiate(textPrefab, contentHolder.transform, false);
+            TextMeshProUGUI text = entry.GetComponentInChildren<TextMeshProUGUI>();
             text.text = message;
             // Index 0 puts the newest message at the top of the log.
-            tmp.transform.SetSiblingIndex(0);
+            entry.transform.SetSiblingIndex(0);
         }
     }
 }
