@@ -38,12 +38,12 @@ namespace Turnbased.Game
         {
             // Before any buy offer, each distinct buyer gets 1AP per purchase of this card: a
             // player listed twice gets 2AP. This also pays the lander.
-            List<Player> allPayers = new List<Player>();
+            List<Player> alreadyGivenPlayers = new List<Player>();
             foreach (Player p in boughtPlayers)
             {
-                if (allPayers.Contains(p)) continue;
+                if (alreadyGivenPlayers.Contains(p)) continue;
 
-                allPayers.Add(p);
+                alreadyGivenPlayers.Add(p);
                 int purchases = 0;
 
                 foreach (Player p2 in boughtPlayers) {
