@@ -72,10 +72,7 @@ namespace Turnbased
 
                 // Clears rows and players left over from an earlier match before the host's own row
                 // is added.
-                List<GameObject> children = new List<GameObject>();
-                foreach (Transform child in UIPlayerParent.transform) children.Add(child.gameObject);
-                children.ForEach(child => Destroy(child));
-                players.Clear();
+                Clear();
 
                 SpawnPlayerUIPrefab(Player.localPlayer);
 
