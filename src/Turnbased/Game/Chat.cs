@@ -49,8 +49,8 @@ namespace Turnbased.Game
             chatItem.message.text = GetBold(System.DateTime.Now.ToString("HH:mm ")) + GetBold(GetColor(from.GetPlayerName() + "> ", new Color(0.09f, 0.53f, 0.27f))) + message;
             lastMessage = messageObject;
 
-            // Refreshes whichever message is newest 0.05 seconds from now, because lastMessage holds only
-            // the last one added.
+            // Refreshes whichever message is newest 0.05 seconds from now, because lastMessage holds
+            // only the last one added.
             Invoke("UpdateParentLayoutGroup", 0.05f);
         }
 
